@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BatAttack : MonoBehaviour
+{
+    [SerializeField] private GameObject child;
+    public void Attack()
+    {
+        child.GetComponent<EnemyScript>().BatAttack();
+    }
+}
