@@ -76,6 +76,7 @@ public static class Program
             var slider = obj.GetComponent<Slider>();
             var button = obj.GetComponent<Button>();
             var image = obj.GetComponent<Image>();
+            var camera = obj.GetComponent<Camera>();
             if (sprite)
             {
                 Vector3 p = obj.transform.position;
@@ -85,6 +86,10 @@ public static class Program
                     screen.Append($" moving ({body.velocity.x:0.00}, {body.velocity.y:0.00})");
                 }
                 screen.AppendLine();
+            }
+            if (camera)
+            {
+                screen.AppendLine($"{obj.name} at ({obj.transform.position.x:0.00}, {obj.transform.position.y:0.00}) size {camera.orthographicSize:0.00}");
             }
             if (text)
             {

@@ -17,6 +17,7 @@ public static class Scene
         Engine.scenes.Clear();
         Engine.scenes.Add(Build);
         SceneManager.LoadScene(0);
+        Input.Hold(new KeyCode[0], true);
         Engine.Frame();
     }
 

@@ -14,7 +14,6 @@ public class DiceController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Timer();
         if (Timer() >= 3)
         {
             if(GameManager.player.transform.position.x > transform.position.x)

@@ -81,7 +81,7 @@ public class EnemySpawner : MonoBehaviour
         {
             batch = 1;
         }
-        pickSpawner = Random.Range(0, spawnPoints.Length - 1);
+        pickSpawner = Random.Range(0, spawnPoints.Length);
         for (int i = 0; i < batch; i++)
         {
             if(Vector2.Distance(spawnPoints[pickSpawner].transform.position, GameManager.player.transform.position) > 10)
