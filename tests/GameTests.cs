@@ -357,10 +357,10 @@ public class GameTests
     public void SlotMachineTradesACoinForAnItem()
     {
         Run("hold D 53", "hold E 1");
-        Assert.DoesNotContain("Coin Selection", Program.Look());
+        Assert.DoesNotContain("Rare button", Program.Look());
         PlayerStats.rareCoins = 1;
         Run("hold A 53", "hold E 1");
-        Assert.DoesNotContain("Coin Selection", Program.Look());
+        Assert.DoesNotContain("Rare button", Program.Look());
         Run("hold D 53", "hold E 1");
         string screen = Program.Look();
         Assert.Contains("scale 0.00 cursor Confined", screen);
