@@ -32,11 +32,11 @@ public static class Scene
             Box(prefabs[item], 1, 1, true);
             Add<ItemScript>(prefabs[item], "itemType", item);
         }
-        GameObject dice = Enemy("Dice", root, 6, 2, 1);
+        GameObject dice = Enemy("Dice", root, 3, 2, 1);
         Box(dice, 1, 1, false);
         dice.GetComponent<Rigidbody2D>().mass = 4;
         dice.AddComponent<DiceController>();
-        GameObject bat = Enemy("Bat", root, 4, 1, 0);
+        GameObject bat = Enemy("Bat", root, 2, 1, 0);
         bat.AddComponent<Animator>();
         Add<BatAttack>(bat, "child", bat.transform.GetChild(0).gameObject);
         bat.AddComponent<BatClip>();
@@ -47,7 +47,7 @@ public static class Scene
         Box(prefabs["Card"], .5f, .5f, true);
         prefabs["Card"].AddComponent<Rigidbody2D>().mass = .15f;
         prefabs["Card"].AddComponent<Card>();
-        GameObject launcher = Enemy("Card Launcher", root, 4, 2, 0);
+        GameObject launcher = Enemy("Card Launcher", root, 2, 1, 0);
         Add<CardLauncherScript>(launcher, "card", prefabs["Card"]);
 
         GameObject camera = Make("Main Camera", null, 0, 0, "MainCamera");

@@ -176,9 +176,9 @@ public class GameTests
     [Fact]
     public void EnemyStatsAndSpawnBatchesFollowTheStage()
     {
-        Assert.Equal(7, Health(Spawn("Dice", -10, -4.5f)));
+        Assert.Equal(4, Health(Spawn("Dice", -10, -4.5f)));
         GameManager.stage = 10;
-        Assert.Equal(12, Health(Spawn("Dice", -10, -4.5f)));
+        Assert.Equal(6, Health(Spawn("Dice", -10, -4.5f)));
         GameManager.stage = 13;
         Spawn("Dice", 0, -4.5f);
         Assert.Equal(16, PlayerStats.currentPlayerHealth);
@@ -243,12 +243,12 @@ public class GameTests
         Run("wait 200");
         Assert.Contains("Card(Clone)", Program.Look());
         Run("wait 160");
-        Assert.Equal(17, PlayerStats.currentPlayerHealth);
+        Assert.Equal(18, PlayerStats.currentPlayerHealth);
         Assert.DoesNotContain("Card(Clone)", Program.Look());
         Run("wait 45", "hold LeftShift+A 1");
         GameObject card = launcher.transform.GetChild(1).gameObject;
         Run("wait 190");
-        Assert.True(PlayerStats.currentPlayerHealth >= 17);
+        Assert.True(PlayerStats.currentPlayerHealth >= 18);
         Assert.False(card.activeInHierarchy);
     }
 
@@ -259,20 +259,19 @@ public class GameTests
         Spawn("Dice", -6, -4.5f);
         PlayerStats.playerCritChance = -1;
         Run("hold Mouse0 1");
-        Assert.Equal(5, Health(dice));
+        Assert.Equal(2, Health(dice));
         Assert.Equal(new Color(255, 0, 0), dice.GetComponent<SpriteRenderer>().color);
         Run("wait 30");
         Assert.Equal(new Color(255, 255, 255), dice.GetComponent<SpriteRenderer>().color);
         PlayerStats.playerCritChance = 100;
         Run("hold Mouse0 1");
-        Assert.Equal(2, Health(dice));
-        Run("hold Mouse0 30");
+        Assert.Equal(5, GameManager.totalDamageDealt);
         Assert.Equal(1, GameManager.kills);
         Assert.Equal(1, GameManager.count);
         Assert.DoesNotContain("Dice(Clone) at (1.50", Program.Look());
         PlayerStats.playerAOEDamage = .5f;
         Run("wait 60");
-        Assert.Equal(10, GameManager.totalDamageDealt);
+        Assert.Equal(7, GameManager.totalDamageDealt);
     }
 
     [Fact]
