@@ -21,7 +21,6 @@ public static class Program
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         int frames = 0;
-        KeyCode key = KeyCode.A;
         if (words.Length == 0 || words[0].StartsWith("#"))
         {
             return "";
@@ -35,7 +34,7 @@ public static class Program
             Step(new KeyCode[0], frames);
             return "";
         }
-        if (words[0] == "hold" && words.Length == 3 && int.TryParse(words[2], out frames) && words[1].Split('+').All(name => Enum.TryParse(name, true, out key)))
+        if (words[0] == "hold" && words.Length == 3 && int.TryParse(words[2], out frames) && words[1].Split('+').All(name => Enum.TryParse<KeyCode>(name, true, out _)))
         {
             Step(words[1].Split('+').Select(name => Enum.Parse<KeyCode>(name, true)).ToArray(), frames);
             return "";
