@@ -38,8 +38,8 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            List<GameObject> shown = Shown();
-            var scripts = shown.SelectMany(obj => obj.components).OfType<MonoBehaviour>().ToList();
+            var components = Shown().SelectMany(obj => obj.components).ToList();
+            var scripts = components.OfType<MonoBehaviour>().ToList();
             foreach (var script in scripts.Where(script => !script.awoken))
             {
                 script.awoken = true;
@@ -50,7 +50,7 @@ namespace UnityEngine
                 script.started = true;
                 script.Send("Start");
             }
-            Physics(shown);
+            Physics(components);
             foreach (string message in new[] { "Update", "LateUpdate" })
             {
                 foreach (var script in scripts)
@@ -74,12 +74,12 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
         }
 
-        private static void Physics(List<GameObject> shown)
+        private static void Physics(List<Component> components)
         {
             float dt = Time.deltaTime;
-            var boxes = shown.SelectMany(obj => obj.components).OfType<BoxCollider2D>().Where(box => box.enabled).ToList();
+            var boxes = components.OfType<BoxCollider2D>().Where(box => box.enabled).ToList();
             var ground = boxes.Where(box => !box.isTrigger && !box.GetComponent<Rigidbody2D>()).ToList();
-            foreach (var body in shown.SelectMany(obj => obj.components).OfType<Rigidbody2D>())
+            foreach (var body in components.OfType<Rigidbody2D>())
             {
                 BoxCollider2D box = body.GetComponent<BoxCollider2D>();
                 bool solid = box && box.enabled && !box.isTrigger;

@@ -141,9 +141,8 @@ namespace UnityEngine
             foreach (var child in transform.children)
             {
                 GameObject twin = child.gameObject.Copy(copies);
-                Engine.roots.Remove(twin);
-                twin.transform.parentTransform = copy.transform;
-                copy.transform.children.Add(twin.transform);
+                twin.transform.parent = copy.transform;
+                twin.transform.local = child.transform.local;
             }
             return copy;
         }
