@@ -177,9 +177,11 @@ public class GameTests
     public void EnemyStatsAndSpawnBatchesFollowTheStage()
     {
         Assert.Equal(4, Health(Spawn("Dice", -10, -4.5f)));
+        GameManager.stage = 5;
+        Assert.Equal(5, Health(Spawn("Dice", -10, -4.5f)));
         GameManager.stage = 10;
         Assert.Equal(6, Health(Spawn("Dice", -10, -4.5f)));
-        GameManager.stage = 13;
+        GameManager.stage = 11;
         Spawn("Dice", 0, -4.5f);
         Assert.Equal(16, PlayerStats.currentPlayerHealth);
         GameManager.count = 0;

@@ -55,8 +55,8 @@ public class EnemyScript : MonoBehaviour
 
     private void SetStats()
     {
-        enemyHealth = Mathf.RoundToInt(enemyData.enemyHealth + Mathf.Pow(enemyData.enemyHealth, (float)((GameManager.stage - 1) / 9)));
-        enemyDamage = Mathf.RoundToInt(enemyData.enemyDamage + Mathf.Pow(enemyData.enemyDamage, (float)((GameManager.stage - 1) / 12)));
+        enemyHealth = Mathf.RoundToInt(enemyData.enemyHealth + Mathf.Pow(enemyData.enemyHealth, (float)(GameManager.stage - 1) / 9));
+        enemyDamage = Mathf.RoundToInt(enemyData.enemyDamage + Mathf.Pow(enemyData.enemyDamage, (float)(GameManager.stage - 1) / 12));
     }
 
     public void TakeDamage(float amount)
